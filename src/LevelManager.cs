@@ -291,7 +291,7 @@ public class LevelManager : MonoBehaviour
         }
 
         MessageDispatcher.SendMessage("Pause Timer", 0.0f);
-        MessageDispatcher.SendMessage("Pause Countdown", 0.0f);
+        MessageDispatcher.SendMessage("Pause Count Down", 0.0f);
         MessageDispatcher.SendMessage("Hide Game UI", 0.0f);
         PlayerController.Instance.PerformBoostOut(delegate {
 

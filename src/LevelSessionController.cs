@@ -83,7 +83,7 @@ public class LevelSessionController : MonoBehaviour {
     {
         MessageDispatcher.AddListener("Fragment Collected", increaseFragmentsCollected);
         // Names here are "Pause Count Down"/"Start Count Down"; LevelManager sends "Pause
-        // Countdown", which this does not receive.
+        // Count Down" when the level ends, which stops the countdown.
         MessageDispatcher.AddListener("Pause Count Down", PauseCountDown);
         MessageDispatcher.AddListener("Start Count Down", StartCountDown);
         MessageDispatcher.AddListener("Pause Timer", PauseTimer);

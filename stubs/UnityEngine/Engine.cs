@@ -233,7 +233,7 @@ namespace UnityEngine
             building++;
             foreach (GameObject original in originals)
             {
-                GameObject copy = new GameObject(original.name) { tag = original.tag, layer = original.layer };
+                GameObject copy = new GameObject(original.name, original.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]) { tag = original.tag, layer = original.layer };
                 if (!original.activeSelf) copy.SetActive(false);
                 map[original] = copy;
                 map[original.transform] = copy.transform;
@@ -267,7 +267,6 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
                 {
                     if (!standIn && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (f.IsNotSerialized && !standIn) continue;
                     object value = f.GetValue(from);
                     if (value is Object o && !(o is null) && map.TryGetValue(o, out Object mapped)) value = mapped;
                     f.SetValue(to, value);

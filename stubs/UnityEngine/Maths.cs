@@ -129,6 +129,7 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
 
         public static float Abs(float f) { return Math.Abs(f); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Clamp01(float f) { return f < 0f ? 0f : f > 1f ? 1f : f; }
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }

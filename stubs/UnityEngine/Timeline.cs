@@ -10,6 +10,7 @@ namespace UnityEngine.Playables
     public class PlayableDirector : MonoBehaviour
     {
         public PlayableAsset playableAsset;
+        public bool playOnAwake;
         float playTime = -1f;
         int next;
 
@@ -17,6 +18,11 @@ namespace UnityEngine.Playables
         {
             playTime = 0f;
             next = 0;
+        }
+
+        void Start()
+        {
+            if (playOnAwake) Play();
         }
 
         void Update()

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class Boss
+{
+    public string bossName;
+}

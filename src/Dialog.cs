@@ -1,0 +1,5 @@
+[System.Serializable]
+public class Dialog
+{
+    public string dialogText;
+}
