@@ -88,7 +88,8 @@ public static class Commands
             Console.WriteLine("No button " + name + " can be pressed now.");
             return;
         }
-        button.onClick.Invoke();
+        try { button.onClick.Invoke(); }
+        catch (Exception e) { Console.WriteLine("[error] " + name + ": " + e.GetType().Name + ": " + e.Message); }
         Frames(1);
     }
 

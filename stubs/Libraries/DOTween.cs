@@ -148,7 +148,8 @@ namespace DG.Tweening
                 if (!tweens.Contains(t)) continue;
                 if (t.target is UnityEngine.Object o && o == null) { tweens.Remove(t); continue; }
                 t.elapsed += dt;
-                t.Goto(t.elapsed);
+                try { t.Goto(t.elapsed); }
+                catch (Exception e) { Debug.LogError("Tween: " + e.GetType().Name + ": " + e.Message); t.completed = true; }
                 if (t.completed) tweens.Remove(t);
             }
         }

@@ -74,9 +74,10 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        /// <summary>Forgets every object, scene, timer, tween, message and setting; player preferences go to the file given, or stay in memory.</summary>
+        /// <summary>Forgets every object (now destroyed, with no calls), scene, timer, tween, message and setting; player preferences go to the file given, or stay in memory.</summary>
         public static void Reset(string playerPrefsFile)
         {
+            foreach (GameObject go in objects) go.destroyed = true;
             objects.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); toDestroy.Clear();
             builders.Clear(); touching.Clear(); layers.Clear();
             building = 0; pendingScene = null; SceneName = null;
@@ -147,7 +148,7 @@ namespace UnityEngine
             }
             if (info == null) return;
             try { info.Invoke(b, info.GetParameters().Length == 0 ? null : args); }
-            catch (TargetInvocationException e) { Debug.LogError(method + " of " + type.Name + " on " + b.name + ": " + e.InnerException); }
+            catch (TargetInvocationException e) { Debug.LogError(method + " of " + type.Name + " on " + b.name + ": " + e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
         }
 
         internal static void Register(GameObject go) { objects.Add(go); }
@@ -285,7 +286,15 @@ namespace UnityEngine
         // Runs a coroutine to its next yield; false once it has ended.
         static bool Advance(Coroutine c)
         {
-            if (!c.routine.MoveNext()) return false;
+            try
+            {
+                if (!c.routine.MoveNext()) return false;
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("Coroutine of " + c.owner.GetType().Name + ": " + e.GetType().Name + ": " + e.Message);
+                return false;
+            }
             c.resumeAt = c.routine.Current is WaitForSeconds wait ? Time.now + wait.seconds - 1e-6 : Time.now + 1e-6;
             return true;
         }
