@@ -175,7 +175,9 @@ public class LevelTests : GameTest
     {
         Completed("Tutorial", "Level 1");
         StartLevel(0);
-        Play(Level2Win + "\nclick Next\nwait 2");
+        Play(Level2Win);
+        Assert.False(Shown("ChallengeFailedPanel"));
+        Play("click Next\nwait 2");
         Assert.Equal("GameEnd", GameManager.Instance.currentLevel.levelName);
         Assert.Equal("GameplayScene", Engine.SceneName);
         Play("wait 2");
