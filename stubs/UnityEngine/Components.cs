@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public Collider collider { get; private set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct Bounds
@@ -104,8 +103,6 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
     }
 
     public class AudioClip : Object { }

@@ -24,13 +24,9 @@ namespace UnityEngine
                 if (type != typeof(RectTransform)) AddComponent(type);
         }
 
-        public GameObject() : this("New Game Object") { }
-
         internal override bool Dead { get { return destroyed; } }
 
         public Transform transform { get { return (Transform)components[0]; } }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return active; } }
 
@@ -51,13 +47,6 @@ namespace UnityEngine
             foreach (Component c in components)
                 if (c is T found) return found;
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

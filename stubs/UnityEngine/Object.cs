@@ -36,12 +36,6 @@ namespace UnityEngine
             go.transform.root.gameObject.kept = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            return Instantiate(original, source.transform.position, source.transform.rotation, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Instantiate(original, position, rotation, null);

@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static void Reset() { now = 0; deltaTime = 0f; frameCount = 0; }
     }
 
-    public enum KeyCode { D, Space, Escape }
+    public enum KeyCode { D }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
