@@ -327,15 +327,16 @@ namespace UnityEngine
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
                         if (c is BoxCollider box && box.enabled) boxes.Add(box);
+            Vector3[] mins = boxes.ConvertAll(b => b.Min).ToArray(), maxs = boxes.ConvertAll(b => b.Max).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
             for (int i = 0; i < boxes.Count; i++)
             {
-                Vector3 aMin = boxes[i].Min, aMax = boxes[i].Max;
+                Vector3 aMin = mins[i], aMax = maxs[i];
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     if (boxes[i].gameObject == boxes[j].gameObject) continue;
-                    Vector3 bMin = boxes[j].Min, bMax = boxes[j].Max;
+                    Vector3 bMin = mins[j], bMax = maxs[j];
                     if (aMin.x < bMax.x && bMin.x < aMax.x && aMin.y < bMax.y && bMin.y < aMax.y && aMin.z < bMax.z && bMin.z < aMax.z)
                     {
                         now.Add((boxes[i], boxes[j]));
