@@ -31,6 +31,8 @@ public class PlayerController : MonoBehaviour
     private bool controlsEnabled;
     private bool crashed;
     private Pool projectilePool;
+    private Tween bandTween;
+    private Tween turnTween;
 
     void Awake()
     {
@@ -114,8 +116,9 @@ public class PlayerController : MonoBehaviour
 
     void MoveToBand()
     {
-        transform.DOKill();
-        transform.DOMoveY(bandHeights[band], bandChangeTime).SetEase(Ease.OutCubic);
+        // Only an earlier band change is stopped; a turn under way goes on.
+        bandTween.Kill();
+        bandTween = transform.DOMoveY(bandHeights[band], bandChangeTime).SetEase(Ease.OutCubic);
     }
 
     // Right turns the player upright, left lays it flat again.
@@ -124,7 +127,8 @@ public class PlayerController : MonoBehaviour
         if (controlsEnabled)
         {
             vertical = true;
-            transform.DORotate(new Vector3(0, 0, 90), bandChangeTime);
+            turnTween.Kill();
+            turnTween = transform.DORotate(new Vector3(0, 0, 90), bandChangeTime);
         }
     }
 
@@ -133,7 +137,8 @@ public class PlayerController : MonoBehaviour
         if (controlsEnabled)
         {
             vertical = false;
-            transform.DORotate(Vector3.zero, bandChangeTime);
+            turnTween.Kill();
+            turnTween = transform.DORotate(Vector3.zero, bandChangeTime);
         }
     }
 
@@ -163,13 +168,18 @@ public class PlayerController : MonoBehaviour
     {
         if (controlsEnabled && boosting)
         {
-            boosting = false;
             currentSpeed = speed;
-            MessageDispatcher.SendMessage("Stop Boost Flare", 0.0f);
             AudioPlayer.Instance.playSlowdownSound();
-            CameraController.Instance.recoverFOV();
-            BoostNotifierController.Instance.animateSlowDown();
+            StopBoost();
         }
+    }
+
+    void StopBoost()
+    {
+        boosting = false;
+        MessageDispatcher.SendMessage("Stop Boost Flare", 0.0f);
+        CameraController.Instance.recoverFOV();
+        BoostNotifierController.Instance.animateSlowDown();
     }
 
     /// <summary>
@@ -240,7 +250,11 @@ public class PlayerController : MonoBehaviour
     {
         crashed = true;
         controlsEnabled = false;
-        boosting = false;
+        // A crash during a boost ends its effects as letting go does.
+        if (boosting)
+        {
+            StopBoost();
+        }
         speed = 0;
         currentSpeed = 0;
 

@@ -28,9 +28,11 @@ public class LevelTests : GameTest
     {
         Completed("Tutorial");
         StartLevel(0);
-        Play("wait 6\ntap\nwait 0.5\ntap\nwait 1\ntap\nwait 4.5\nup\nwait 0.3");
+        // A band change does not stop a turn under way: upright in the middle band, then flat again.
+        Play("wait 6\ntap\nwait 0.5\ntap\nwait 1\ntap\nwait 4.5\nright\nup\nwait 0.3");
         Assert.Equal(6.5f, Player.position.y, 2);
-        Play("wait 1.7\nright\nwait 0.3");
+        Assert.Equal(90f, Player.eulerAngles.z, 1);
+        Play("left\nwait 1.7\nright\nwait 0.3");
         Assert.Equal(90f, Player.eulerAngles.z, 1);
         Play("wait 1.7");
         Assert.True(Player.position.z > 212f);
@@ -87,6 +89,13 @@ public class LevelTests : GameTest
         Play("wait 0.5");
         Assert.Equal(7.5f, Player.position.z - z, 0);
         Assert.Equal(0.1f, Find<LensFlare>("LensFlare").brightness);
+
+        // A crash during a boost ends its effects as letting go does.
+        Play("hold\nwait 3");
+        Assert.True(Shown("ChallengeFailedPanel"));
+        Assert.Equal(0.1f, Find<LensFlare>("LensFlare").brightness);
+        Assert.Equal(60f, Camera.main.fieldOfView, 0);
+        Assert.Equal(0f, Find<UnityEngine.UI.Image>("BoostNotifier").fillAmount);
     }
 
     [Fact]

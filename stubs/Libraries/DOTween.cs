@@ -109,6 +109,12 @@ namespace DG.Tweening
         }
     }
 
+    public static class TweenExtensions
+    {
+        /// <summary>Stops this tween where it is; a null tween is ignored.</summary>
+        public static void Kill(this Tween t) { DOTween.tweens.Remove(t); }
+    }
+
     public static class DOTween
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
