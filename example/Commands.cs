@@ -78,7 +78,12 @@ public static class Commands
                 yield return component;
     }
 
-    static IEnumerable<Button> Pressable() { return Shown<Button>().Where(b => b.IsInteractable()); }
+    // The scene's fader lies over the whole screen, so while it blocks raycasts no button can be pressed.
+    static IEnumerable<Button> Pressable()
+    {
+        bool faded = FaderManager.Instance && FaderManager.Instance.fader.blocksRaycasts;
+        return Shown<Button>().Where(b => !faded && b.IsInteractable());
+    }
 
     static void Click(string name)
     {

@@ -266,10 +266,11 @@ public static class GameplayScene
         tutorials.TapTutorial = Hidden(UiText("TapTutorial", canvas, "Tap to shoot. A shootable block breaks on the second hit.").gameObject);
         tutorials.BoostTutorial = Hidden(UiText("BoostTutorial", canvas, "Hold to boost, let go to slow down.").gameObject);
         tutorials.CombatTutorial = Hidden(UiText("CombatTutorial", canvas, "Collect fragments and beat the clock.").gameObject);
-        Button("Continue", canvas, () => {
-            canvas.SetActive(false);
-            foreach (GameObject panel in new[] { tutorials.SwipeTutorial, tutorials.TapTutorial, tutorials.BoostTutorial, tutorials.CombatTutorial })
-                panel.SetActive(false);
-        }, levelManager.StartNextWithoutMessage);
+        // Each panel holds its own Continue, so it can be pressed only once a panel shows.
+        foreach (GameObject panel in new[] { tutorials.SwipeTutorial, tutorials.TapTutorial, tutorials.BoostTutorial, tutorials.CombatTutorial })
+        {
+            GameObject shown = panel;
+            Button("Continue", panel, () => { shown.SetActive(false); canvas.SetActive(false); }, levelManager.StartNextWithoutMessage);
+        }
     }
 }

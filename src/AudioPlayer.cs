@@ -93,9 +93,8 @@ public class AudioPlayer : MonoBehaviour
 
     public void playTextLoop(bool play) {
           if(audioEnabled)  {
-            // The clip is set on SoundEffectsLayer while SoundEffectsLoopLayer is the one played
-            // and stopped.
-            SoundEffectsLayer.clip = textLoop;
+            // The clip goes on SoundEffectsLoopLayer, the layer that plays and stops it.
+            SoundEffectsLoopLayer.clip = textLoop;
             if(play)  {
               SoundEffectsLoopLayer.Play();
             } else  {

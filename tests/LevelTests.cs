@@ -125,7 +125,7 @@ public class LevelTests : GameTest
     {
         Completed("Tutorial");
         StartLevel(0);
-        Play("wait 5.45");
+        Assert.Contains("[sound] EffectsLoop: TextLoop", Play("wait 5.45"));
         string text = GameObject.Find("DialogBox").GetComponent<UnityEngine.UI.Text>().text;
         Assert.True(text.Length > 0 && text.Length < "The gates are open.".Length);
         Play("tap");
@@ -144,10 +144,12 @@ public class LevelTests : GameTest
         Play("wait 6\nclick Play\nwait 1\nclick Continue\nwait 5\ntap\nwait 0.5\ntap\nwait 1\ntap\nwait 1");
         Assert.True(Shown("TutorialCanvas"));
         Assert.False(Shown("SwipeTutorial"));
+        Assert.Contains("No button Continue can be pressed now.", Play("click Continue"));
         Play("wait 2.3");
         Assert.True(Shown("SwipeTutorial"));
-        Play("click Continue\nwait 2\nup\nwait 7\nclick Continue\nwait 1.5\ntap\nwait 0.3\ntap\nwait 6\nclick Continue\nwait 1\nhold\nwait 3\nrelease\nwait 5");
+        Play("click Continue\nwait 2\nup\nwait 7\nclick Continue\nwait 1.5\ntap\nwait 0.3\ntap\nwait 8\nclick Continue\nwait 1\nhold\nwait 3\nrelease\nwait 5");
         Assert.True(Shown("CombatTutorial"));
+        Assert.False(Shown("BoostTutorial"));
         Play("click Continue\nwait 6");
         Assert.Contains("Buttons: Next, Menu", Commands.Look());
         Assert.Contains("TutorialCompleteLabel: Tutorial complete", Commands.Look());
@@ -157,6 +159,8 @@ public class LevelTests : GameTest
     [Fact]
     public void LevelCompleteCountsUpSavesReportsAndUnlocksTheNext()
     {
+        string prefsFile = System.IO.Path.GetTempFileName();
+        Commands.Start(prefsFile);
         Completed("Tutorial");
         StartLevel(0);
         Play(Level1Win.Substring(0, Level1Win.Length - 8) + "\nwait 9");
@@ -177,6 +181,12 @@ public class LevelTests : GameTest
         Assert.Equal("Level 2", GameManager.Instance.currentLevel.levelName);
         Play("wait 7\nclick Menu\nwait 6\nclick Play\nwait 1\nclick LevelSelect\nwait 1");
         Assert.Contains("LevelTitle: Level 2", Commands.Look());
+
+        // The best is kept for the next start of the program.
+        Commands.Start(prefsFile);
+        Play("wait 6\nclick Play\nwait 1\nclick LevelSelect\nwait 1");
+        Assert.Contains("BestScore: Best : " + score, Commands.Look());
+        System.IO.File.Delete(prefsFile);
     }
 
     [Fact]

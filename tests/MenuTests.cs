@@ -84,7 +84,7 @@ public class MenuTests : GameTest
     [Fact]
     public void CreditsOpenTheirLinkAndGoBack()
     {
-        Play("wait 6\nclick Credits\nwait 1");
+        Assert.Contains("No button Play can be pressed now.", Play("wait 6\nclick Credits\nclick Play\nwait 1"));
         Assert.Equal("CreditsScene", Engine.SceneName);
         Assert.Contains("Buttons: \n", Commands.Look().Replace("\r", ""));
         Play("wait 13");

@@ -1,7 +1,9 @@
 // Stand-in for the EasyMobile library (store, ads, game services; not rebuilt). The store answers unpaid
-// unless a test's own call says otherwise; ads and leaderboards print; scores are kept in memory.
+// unless a test's own call says otherwise; ads and leaderboards print; scores are kept with the player
+// preferences.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
 namespace EasyMobile
@@ -85,41 +87,30 @@ namespace EasyMobile
         }
 
         static bool signedIn;
-        static readonly Dictionary<string, List<long>> scores = new Dictionary<string, List<long>>();
 
         public static bool IsInitialized() { return signedIn; }
 
         public static void Init() { signedIn = true; }
 
+        // Each leaderboard keeps the player's best with the player preferences, so it lasts as long as they do.
+        static string Key(string leaderboardName) { return "[leaderboard] " + leaderboardName; }
+
         public static void ReportScore(long score, string leaderboardName)
         {
-            if (!scores.ContainsKey(leaderboardName)) scores[leaderboardName] = new List<long>();
-            scores[leaderboardName].Add(score);
+            if (!PlayerPrefs.HasKey(Key(leaderboardName)) || score > PlayerPrefs.GetInt(Key(leaderboardName)))
+                PlayerPrefs.SetInt(Key(leaderboardName), (int)score);
         }
 
         public static void LoadLocalUserScore(string leaderboardName, Action<string, IScore> callback)
         {
-            List<long> reported;
-            callback(leaderboardName, scores.TryGetValue(leaderboardName, out reported) ? new Score { value = Max(reported) } : null);
+            callback(leaderboardName, PlayerPrefs.HasKey(Key(leaderboardName)) ? new Score { value = PlayerPrefs.GetInt(Key(leaderboardName)) } : null);
         }
 
         public static void ShowLeaderboardUI(string leaderboardName)
         {
-            List<long> reported;
-            Console.WriteLine("[leaderboard] " + leaderboardName + ": " + (scores.TryGetValue(leaderboardName, out reported) ? "best " + Max(reported) : "no scores"));
+            Console.WriteLine("[leaderboard] " + leaderboardName + ": " + (PlayerPrefs.HasKey(Key(leaderboardName)) ? "best " + PlayerPrefs.GetInt(Key(leaderboardName)) : "no scores"));
         }
 
-        static long Max(List<long> values)
-        {
-            long best = long.MinValue;
-            foreach (long v in values) best = Math.Max(best, v);
-            return best;
-        }
-
-        internal static void Reset()
-        {
-            signedIn = false;
-            scores.Clear();
-        }
+        internal static void Reset() { signedIn = false; }
     }
 }

@@ -53,6 +53,8 @@ namespace UnityEngine
             }
         }
 
+        public static bool HasKey(string key) { return values.ContainsKey(key); }
+
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out int v) ? v : defaultValue; }
 
         public static void SetInt(string key, int value)
