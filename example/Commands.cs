@@ -51,7 +51,7 @@ public static class Commands
             case "type": Type(words[1], words.Length > 2 ? words[2] : ""); break;
             case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), argument, true)); Frames(1); break;
             case "scroll": Engine.Scroll(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture)); Frames(1); break;
-            case "scene": Engine.LoadScene(argument); break;
+            case "scene": Engine.LoadScene(argument); Frames(1); break;
             case "look": Console.Write(Look()); break;
             default: Console.WriteLine("Unknown command: " + line); break;
         }
@@ -85,9 +85,16 @@ public static class Commands
         return Shown<Button>().Where(b => !faded && b.IsInteractable());
     }
 
+    // NAME#N is the N-th, from 0, of those named NAME.
+    static T Named<T>(IEnumerable<T> shown, string name) where T : Component
+    {
+        string[] parts = name.Split('#');
+        return shown.Where(c => c.name == parts[0]).ElementAtOrDefault(parts.Length > 1 ? int.Parse(parts[1]) : 0);
+    }
+
     static void Click(string name)
     {
-        Button button = Pressable().FirstOrDefault(b => b.name == name);
+        Button button = Named(Pressable(), name);
         if (button == null)
         {
             Console.WriteLine("No button " + name + " can be pressed now.");
@@ -112,7 +119,7 @@ public static class Commands
 
     static void Type(string name, string text)
     {
-        InputField field = Shown<InputField>().FirstOrDefault(f => f.name == name);
+        InputField field = Named(Shown<InputField>(), name);
         if (field == null) Console.WriteLine("No input field " + name + ".");
         else field.text = text;
     }
@@ -146,6 +153,8 @@ public static class Commands
         }
         if (LevelCreator.Instance && Engine.SceneName == "LevelEditor")
         {
+            Transform cursor = Shown<EditorCursorController>().First().transform;
+            lines.Add("Cursor: " + cursor.position + " " + string.Join(", ", Enumerable.Range(0, cursor.childCount).Select(i => cursor.GetChild(i).name)));
             Level level = LevelCreator.Instance.level;
             lines.Add("Editing " + level.name + ", section " + LevelCreator.Instance.selectedSection + " selected, obstacle: " + LevelCreator.Instance.currentlySelectedObstacle);
             for (int i = 0; i < level.levelSections.Count; i++)

@@ -96,7 +96,7 @@ public static class GameplayScene
 
         LevelManager levelManager = Obj("LevelManager").AddComponent<LevelManager>();
         Tutorials(levelManager);
-        levelManager.bosses = new[] { Engine.MakePrefab(Piece("Guardian", new Vector3(6f, 6f, 6f))) };
+        levelManager.bosses = new[] { Engine.MakePrefab(Guardian()) };
         levelManager.director = levelManager.gameObject.AddComponent<PlayableDirector>();
         TimelineAsset intro = new TimelineAsset { name = "Intro" };
         intro.AddCall(0.5f, () => BackGroundParticlesController.Instance.PlayBackGroundParticles());
@@ -116,7 +116,7 @@ public static class GameplayScene
     }
 
     // Each level item is a piece on the "Towers" layer whose collider says how the player may pass.
-    static GameObject[] LevelItems()
+    public static GameObject[] LevelItems()
     {
         int towers = LayerMask.NameToLayer("Towers");
         GameObject[] items = new GameObject[LevelItemNames.Length + 2];
@@ -160,6 +160,16 @@ public static class GameplayScene
         item.layer = layer;
         item.AddComponent<ObstacleController>();
         return item.transform;
+    }
+
+    // Kept ahead of the player within reach of its bullets, covering the three bands it shoots from.
+    static GameObject Guardian()
+    {
+        GameObject guardian = Piece("Guardian", new Vector3(12f, 13f, 6f));
+        guardian.layer = LayerMask.NameToLayer("Enemy");
+        guardian.AddComponent<FollowPlayerScript>().zOffSet = 25f;
+        Box(guardian.AddComponent<BossController>(), "Enemy", new Vector3(0f, 6.5f, 0f), new Vector3(12f, 13f, 6f)).bossLife = 5;
+        return guardian;
     }
 
     static GameObject Particles(string name)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using HellTap.PoolKit;
@@ -67,27 +66,23 @@ public static class OtherScenes
         pool.poolName = "EnvironmentPool";
         pool.prefabs.Add(Engine.MakePrefab(Piece("Ground", new Vector3(12f, 0.1f, 40f))));
 
-        // The scene is saved with the list items of the level it holds.
-        Level level = LevelParser.LoadLevel(ResourceLoader.LoadResourceTextfile("Levels/Level1"));
+        creator.cursor = cursor.transform;
+        creator.obstacles = GameplayScene.LevelItems();
+        foreach (GameObject obstacle in creator.obstacles) Engine.MakePrefab(obstacle);
+
+        // LevelCreator fills the lists from these item prefabs.
         GameObject lists = Obj("EditorLists", null, typeof(RectTransform));
-        for (int i = 0; i < level.levelSections.Count; i++)
-        {
-            LevelBroadcastListItem item = Obj("Section" + i, lists, typeof(RectTransform)).AddComponent<LevelBroadcastListItem>();
-            item.broadcastNameText = UiText("SectionName" + i, item.gameObject, level.levelSections[i].sectionType);
-            item.broadcastName = level.levelSections[i].sectionType;
-            item.broadcastIndex = i;
-            Button("Edit" + i, item.gameObject, item.editBroadcast);
-            Button("Delete" + i, item.gameObject, item.deleteBroadcast);
-        }
-        List<Dialog> dialogs = level.levelSections[0].dialogs;
-        for (int i = 0; i < dialogs.Count; i++)
-        {
-            DialogListItem item = Obj("DialogItem" + i, lists, typeof(RectTransform)).AddComponent<DialogListItem>();
-            item.dialogText = Obj("Dialog" + i, item.gameObject, typeof(RectTransform)).AddComponent<InputField>();
-            item.dialogText.text = dialogs[i].dialogText;
-            item.dialogIndex = i;
-            Button("Save" + i, item.gameObject, item.updateDialogText);
-        }
+        creator.sectionList = Obj("SectionList", lists, typeof(RectTransform)).transform;
+        creator.dialogList = Obj("DialogList", lists, typeof(RectTransform)).transform;
+        LevelBroadcastListItem section = Obj("SectionItem", null, typeof(RectTransform)).AddComponent<LevelBroadcastListItem>();
+        section.broadcastNameText = UiText("SectionName", section.gameObject, "");
+        Button("Edit", section.gameObject, section.editBroadcast);
+        Button("Delete", section.gameObject, section.deleteBroadcast);
+        creator.sectionListItem = Engine.MakePrefab(section.gameObject).GetComponent<LevelBroadcastListItem>();
+        DialogListItem dialog = Obj("DialogItem", null, typeof(RectTransform)).AddComponent<DialogListItem>();
+        dialog.dialogText = Obj("Dialog", dialog.gameObject, typeof(RectTransform)).AddComponent<InputField>();
+        Button("Save", dialog.gameObject, dialog.updateDialogText);
+        creator.dialogListItem = Engine.MakePrefab(dialog.gameObject).GetComponent<DialogListItem>();
         BossListItem boss = Obj("BossItem", lists, typeof(RectTransform)).AddComponent<BossListItem>();
         boss.bossName = "Guardian";
         boss.bossNameText = UiText("BossName", boss.gameObject, "");
@@ -96,7 +91,7 @@ public static class OtherScenes
         foreach (string obstacle in GameplayScene.LevelItemNames)
         {
             string name = obstacle;
-            Button(name, lists, () => creator.currentlySelectedObstacle = name);
+            Button(name, lists, () => creator.selectObstacle(name));
         }
     }
 }

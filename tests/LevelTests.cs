@@ -245,12 +245,22 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void BossFightSectionSpawnsTheNamedBoss()
+    public void ShotsBringTheBossDownAndTheLevelCompletes()
     {
         LoadByName("Boss");
         Assert.Null(GameObject.Find("Guardian(Clone)"));
-        Play("wait 3\ntap\ntap\nwait 2\ntap\ntap\nwait 1");
-        Assert.Equal(2, GameManager.Instance.currentSection);
+        Assert.Contains("[sound] Effects: BossIntro", Play("wait 3\ntap\ntap\nwait 2\ntap\ntap\nwait 1"));
+        Assert.True(GameObject.Find("Guardian(Clone)").transform.position.z > Player.position.z + 10f);
+
+        // A boss that is not shot keeps the level from completing.
+        Play("wait 20");
         Assert.NotNull(GameObject.Find("Guardian(Clone)"));
+        Assert.Equal(2, GameManager.Instance.currentSection);
+
+        string played = Play("tap\nwait 0.3\ntap\nwait 0.3\ntap\nwait 0.3\ntap\nwait 0.3\ntap\nwait 3");
+        Assert.Contains("[sound] EnemyEffects: EnemyDeath", played);
+        Assert.Contains("level_end level_name=Boss", played);
+        Assert.Null(GameObject.Find("Guardian(Clone)"));
+        Assert.True(Shown("ChallengeCompletePanel"));
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using EasyMobile;
 using Xunit;
@@ -105,20 +108,31 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void LevelEditorListItemsChangeTheLevelBeingEdited()
+    public void LevelEditorListItemsChangeTheLevelAndTheCursorShowsTheObstacle()
     {
         Play("scene LevelEditor");
         Level level = LevelCreator.Instance.level;
         Assert.Equal("Level 1", level.name);
-        Play("click Edit0\ntype Dialog1 Fly fast.\nclick Save1");
+        Play("click Edit#0\ntype Dialog#1 Fly fast.\nclick Save#1");
         Assert.Equal("Fly fast.", level.levelSections[0].dialogs[1].dialogText);
-        Play("click Guardian");
-        Assert.Equal("bossFight", level.levelSections[0].sectionType);
-        Assert.Equal("Guardian", level.levelSections[0].boss.bossName);
-        Play("click Delete2");
-        Assert.Equal(3, level.levelSections.Count);
-        Assert.Equal("obstacles", level.levelSections[2].sectionType);
-        Play("click MoveableGrinder");
+        Assert.Contains("No button Save#0 can be pressed now.", Play("click Edit#1\nclick Save#0"));
+        Play("click Edit#2\nclick Guardian");
+        Assert.Equal("bossFight", level.levelSections[2].sectionType);
+        Assert.Equal("Guardian", level.levelSections[2].boss.bossName);
+        Play("click MoveableGrinder\nscroll 1\nwait 0.2");
         Assert.Equal("MoveableGrinder", LevelCreator.Instance.currentlySelectedObstacle);
+        Assert.Contains("Cursor: (0.00, 6.50, -10.00) MoveableGrinder(Clone)", Commands.Look());
+    }
+
+    [Fact]
+    public void DeletingASectionRebuildsTheListSoTheIndicesShift()
+    {
+        Play("scene LevelEditor\nclick Delete#0");
+        List<LevelSection> sections = LevelCreator.Instance.level.levelSections;
+        Assert.Equal(4, sections.Count);
+        Assert.Equal(sections.Select(s => "  SectionName: " + s.sectionType), Commands.Look().Split(Environment.NewLine).Where(l => l.Contains("SectionName")));
+        Assert.Contains("No button Edit#4 can be pressed now.", Play("click Edit#4"));
+        Play("click Edit#3\nclick Delete#3");
+        Assert.Equal(new[] { "obstacles", "interval", "obstacles" }, sections.Select(s => s.sectionType));
     }
 }

@@ -270,6 +270,7 @@ namespace UnityEngine
                     if (!standIn && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     object value = f.GetValue(from);
                     if (value is Object o && !(o is null) && map.TryGetValue(o, out Object mapped)) value = mapped;
+                    if (value is Events.UnityEvent e) value = e.CopyFor(map);
                     f.SetValue(to, value);
                 }
             }
@@ -354,7 +355,8 @@ namespace UnityEngine
 
         static void Contact(Collider self, Collider other)
         {
-            if (!self.enabled || !other.enabled || !self.gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy) return;
+            // A contact is reported to both sides, though the first side's call may deactivate the other.
+            if (!self.enabled || !self.gameObject.activeInHierarchy) return;
             Collision collision = new Collision(other);
             foreach (Component c in self.gameObject.components.ToArray())
                 if (c is MonoBehaviour b) Call(b, "OnCollisionEnter", collision);

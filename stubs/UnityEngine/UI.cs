@@ -11,6 +11,15 @@ namespace UnityEngine.Events
         public void AddListener(Action call) { calls.Add(call); }
 
         public void Invoke() { foreach (Action call in calls.ToArray()) call(); }
+
+        /// <summary>A copied button calls the copies of the objects that the original's calls are made on.</summary>
+        internal UnityEvent CopyFor(Dictionary<Object, Object> copies)
+        {
+            UnityEvent copy = new UnityEvent();
+            foreach (Action call in calls)
+                copy.calls.Add(call.Target is Object o && copies.TryGetValue(o, out Object target) ? (Action)Delegate.CreateDelegate(typeof(Action), target, call.Method) : call);
+            return copy;
+        }
     }
 }
 
