@@ -7,7 +7,7 @@ using com.ootii.Messages;
 /// </summary>
 public class BossController : MonoBehaviour
 {
-    public int bossLife = 5;
+    public int bossLife;
 
     // Use this for initialization
     void Start()
