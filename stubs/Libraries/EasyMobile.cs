@@ -95,20 +95,26 @@ namespace EasyMobile
         // Each leaderboard keeps the player's best with the player preferences, so it lasts as long as they do.
         static string Key(string leaderboardName) { return "[leaderboard] " + leaderboardName; }
 
+        static Score Best(string leaderboardName)
+        {
+            return PlayerPrefs.HasKey(Key(leaderboardName)) ? new Score { value = PlayerPrefs.GetInt(Key(leaderboardName)) } : null;
+        }
+
         public static void ReportScore(long score, string leaderboardName)
         {
-            if (!PlayerPrefs.HasKey(Key(leaderboardName)) || score > PlayerPrefs.GetInt(Key(leaderboardName)))
-                PlayerPrefs.SetInt(Key(leaderboardName), (int)score);
+            Score best = Best(leaderboardName);
+            if (best == null || score > best.value) PlayerPrefs.SetInt(Key(leaderboardName), (int)score);
         }
 
         public static void LoadLocalUserScore(string leaderboardName, Action<string, IScore> callback)
         {
-            callback(leaderboardName, PlayerPrefs.HasKey(Key(leaderboardName)) ? new Score { value = PlayerPrefs.GetInt(Key(leaderboardName)) } : null);
+            callback(leaderboardName, Best(leaderboardName));
         }
 
         public static void ShowLeaderboardUI(string leaderboardName)
         {
-            Console.WriteLine("[leaderboard] " + leaderboardName + ": " + (PlayerPrefs.HasKey(Key(leaderboardName)) ? "best " + PlayerPrefs.GetInt(Key(leaderboardName)) : "no scores"));
+            Score best = Best(leaderboardName);
+            Console.WriteLine("[leaderboard] " + leaderboardName + ": " + (best != null ? "best " + best.value : "no scores"));
         }
 
         internal static void Reset() { signedIn = false; }
