@@ -110,6 +110,7 @@ public class BackgroundGenerator : MonoBehaviour {
 					environmentPool.Despawn (generatedObjects [i]);
 
 					generatedObjects.Remove (generatedObjects [i]);
+					i--;
 				}
 			}
 

@@ -61,7 +61,7 @@ public class CreditsSceneController : MonoBehaviour
         FirebaseAnalytics.LogEvent(
             OutRushConstants.EVENT_OPEN_LINK,
             OutRushConstants.PARAMETER_LINK,
-            "link"
+            link
         );
         Application.OpenURL(link);
     }

@@ -111,6 +111,7 @@ public class CreditsScreenBackgroundGenerators : MonoBehaviour
                     environmentPool.Despawn(generatedObjects[i]);
 
                     generatedObjects.Remove(generatedObjects[i]);
+                    i--;
                 }
             }
 

@@ -22,6 +22,8 @@ public class DialogBoxAnimator : MonoBehaviour
     }
 
     public void AnimateText(string textToAnimate) {
+        // A reveal still running is stopped, so only one writes to the text.
+        StopAllCoroutines();
         ClearText();
         this.textToAnimate = textToAnimate;
         StartCoroutine(RevealText());

@@ -56,8 +56,8 @@ public class FloorGenerator : MonoBehaviour {
         for (int i = 0; i< generatedObjects.Count; i++) {
 			if (generatedObjects [i].transform.position.z < destructionPoint) {
 				environmentPool.Despawn(generatedObjects[i]);
-            environmentPool.Despawn (generatedObjects [i]);
 				generatedObjects.Remove (generatedObjects [i]);
+				i--;
 			}
         }
         }

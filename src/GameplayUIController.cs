@@ -16,18 +16,20 @@ public class GameplayUIController : MonoBehaviour
     public UIObject3D fragments;
     public UIObject3D clock;
 
-    /// <summary>
-    /// Listeners are added on every enable and never removed in this class.
-    /// </summary>
     void OnEnable (){
         MessageDispatcher.AddListener("Show Game UI", ShowGameUI);
         MessageDispatcher.AddListener("Hide Game UI", HideGameUI);
+    }
+    void OnDisable (){
+        MessageDispatcher.RemoveListener("Show Game UI", ShowGameUI);
+        MessageDispatcher.RemoveListener("Hide Game UI", HideGameUI);
     }
     private void ShowGameUI (IMessage message) {
         if (!GameManager.Instance.currentLevel.tutorial) {
             gameVariablesPanel.SetActive(true);
             // The panel slides down to Y 0 to show. Hiding slides it to Y 150, and the object is
-            // deactivated only after that slide ends.
+            // deactivated only after that slide ends, so a hide still sliding is stopped first.
+            gameplayPanel.DOKill();
             gameplayPanel.DOAnchorPosY(0.0f, 1.0f).SetEase(Ease.OutBack);   
         }
     }

@@ -149,7 +149,7 @@ public class LevelSessionController : MonoBehaviour {
         if (levelSession != null)
         {
             countingDown = false;
-            countingDown = false;
+            countingUp = false;
             return levelSession;
         }
         return null;

@@ -40,9 +40,9 @@ public class MenuLevelViewController : MonoBehaviour
         GameManager.Instance.getHighScore(level.levelName, (string leaderBoardName, UnityEngine.SocialPlatforms.IScore score) => {
             if (bestScore != null) {
                 bestScore.text = score != null ? "Best : " + score.value : "No record yet";
-                // Whatever the leaderboard returns overwrites the local best score, and no result
-                // writes 0. The result screen compares against this value.
-                PlayerPrefs.SetInt(level.levelName, score != null ? (int)score.value : 0);
+                // A leaderboard score overwrites the local best score; no result keeps it. The
+                // result screen compares against this value.
+                if (score != null) PlayerPrefs.SetInt(level.levelName, (int)score.value);
             }
         });
 

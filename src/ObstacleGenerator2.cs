@@ -115,8 +115,8 @@ public class ObstacleGenerator2 : MonoBehaviour
 			for (int i = 0; i< generatedObjects.Count; i++) {
 				if (generatedObjects [i].transform.position.z < destructionPoint) {
 					levelItemsPool.Despawn (generatedObjects [i]);
-            levelItemsPool.Despawn (generatedObjects [i]);
 					generatedObjects.Remove (generatedObjects [i]);
+					i--;
 				}
 			}
             }

@@ -27,6 +27,7 @@ public class Rotator : MonoBehaviour
     private void OnDisable()
     {
         visible = false;
+        CancelInvoke();
     }
 
 

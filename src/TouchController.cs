@@ -113,8 +113,9 @@ public class TouchController : MonoBehaviour {
                 letGoOfScreen = false;
             }
 
-			// Ending any touch clears the long-press state, even if other fingers are still down.
-			if(touch.phase == TouchPhase.Ended)
+			// Ending or cancelling any touch clears the long-press state, even if other fingers are
+			// still down.
+			if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 letGoOfScreen = true;
                 longPressing = false;

@@ -7,11 +7,7 @@ public class UIRotator : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Rotates only on even frames using a single frame's delta, so the effective speed is
-        // about half of rotationSpeed.
-        if(Time.frameCount%2 == 0) {
-            transform.Rotate(rotation * rotationSpeed * Time.deltaTime);
-        }
+        transform.Rotate(rotation * rotationSpeed * Time.deltaTime);
         
     }
 }

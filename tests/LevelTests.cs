@@ -107,6 +107,12 @@ public class LevelTests : GameTest
         Assert.Contains("Fragments: 1", Commands.Look());
         Play("hold\nwait 1.4\nrelease\ndown\nright\nwait 18");
         Assert.Contains("FragmentsCollected: 3", Commands.Look());
+
+        // A short interval between sections leaves the HUD shown when the next section starts.
+        Commands.Start(null);
+        LoadByName("Drill");
+        Play("wait 4\ntap\nwait 1\ntap\nwait 8");
+        Assert.Contains("Fragments: 1", Commands.Look());
     }
 
     [Fact]
@@ -128,9 +134,10 @@ public class LevelTests : GameTest
         Assert.Contains("[sound] EffectsLoop: TextLoop", Play("wait 5.45"));
         string text = GameObject.Find("DialogBox").GetComponent<UnityEngine.UI.Text>().text;
         Assert.True(text.Length > 0 && text.Length < "The gates are open.".Length);
-        Play("tap");
-        Assert.Contains("DialogBox: The gates are open.", Commands.Look());
-        Play("tap\nwait 1\nkey D");
+        // D mid-reveal starts the next dialog alone; a tap mid-reveal shows it whole, the next ends it.
+        Play("key D\nwait 0.4\ntap");
+        Assert.Contains("DialogBox: Collect every fragment.", Commands.Look());
+        Play("tap\nwait 1");
         Assert.False(Shown("DialogCanvas"));
         Assert.Equal(1, GameManager.Instance.currentSection);
 

@@ -58,7 +58,10 @@ public class MenuTests : GameTest
     public void LevelSelectListsUnlockedLevelsAndStartsTheSelectedOne()
     {
         Completed("Tutorial");
+        PlayerPrefs.SetInt("Level 1", 150);
         Play("wait 6\nclick Play\nwait 1\nclick LevelSelect\nwait 1");
+        // With no leaderboard score the local best is kept.
+        Assert.Equal(150, PlayerPrefs.GetInt("Level 1"));
         string look = Commands.Look();
         Assert.Contains("LevelTitle: Level 1", look);
         Assert.Contains("LevelTitle: Tutorial", look);

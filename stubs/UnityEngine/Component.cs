@@ -42,6 +42,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
+        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
+
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }

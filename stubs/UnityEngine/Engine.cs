@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<GameObject> toDestroy = new List<GameObject>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -310,7 +310,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.owner == null || !c.owner.gameObject.activeInHierarchy) { coroutines.Remove(c); continue; }
-                if (Time.now >= c.resumeAt && !Advance(c)) coroutines.Remove(c);
+                if (Time.now >= c.resumeAt && coroutines.Contains(c) && !Advance(c)) coroutines.Remove(c);
             }
             foreach (Invocation i in invokes.ToArray())
             {
