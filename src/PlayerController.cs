@@ -258,15 +258,12 @@ public class PlayerController : MonoBehaviour
         speed = 0;
         currentSpeed = 0;
 
-        if (obstacle != null)
-        {
-            MessageDispatcher.SendMessage("PlayerKilled", 0.0f);
-        }
         MessageDispatcher.SendMessage("Pause Timer", 0.0f);
         MessageDispatcher.SendMessage("Pause Count Down", 0.0f);
 
         if (obstacle != null)
         {
+            MessageDispatcher.SendMessage("PlayerKilled", 0.0f);
             AudioPlayer.Instance.playCrashSound();
             HapticFeedbackController.Instance.performMediumVibration();
             FirebaseAnalytics.LogEvent(OutRushConstants.EVENT_LEVEL_FAILED,
