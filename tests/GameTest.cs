@@ -10,10 +10,10 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
-    // From "click Start" (or "Next") on Level 1 to its complete screen: the dialog tapped through,
-    // every gate passed, the shootable block shot twice, the boss shot five times.
-    protected const string Level1Win = "wait 6\ntap\nwait 0.5\ntap\nwait 1\ntap\nwait 4.5\nup\nwait 2\nright\nwait 2\nup\nwait 2\nleft\nwait 2\n"
-        + "down\ndown\nright\nwait 6\ntap\nwait 0.3\ntap\nwait 9\ntap\nwait 0.3\ntap\nwait 0.3\ntap\nwait 0.3\ntap\nwait 0.3\ntap\nwait 22";
+    // From "click Start" on Level 1 to the boss's last shot: the dialog tapped through, every gate
+    // passed, the shootable block shot twice, the boss shot five times.
+    protected const string Level1ToLastShot = "wait 6\ntap\nwait 0.5\ntap\nwait 1\ntap\nwait 4.5\nup\nwait 2\nright\nwait 2\nup\nwait 2\nleft\nwait 2\n"
+        + "down\ndown\nright\nwait 6\ntap\nwait 0.3\ntap\nwait 9\ntap\nwait 0.3\ntap\nwait 0.3\ntap\nwait 0.3\ntap\nwait 0.3\ntap";
     // From "click Start" on Level 2, which has no dialog and a 6 s limit, to its complete screen.
     protected const string Level2Win = "wait 5\nup\nwait 1\nhold\nwait 1.4\nrelease\ndown\nright\nwait 18";
 

@@ -170,7 +170,7 @@ public class LevelTests : GameTest
         Commands.Start(prefsFile);
         Completed("Tutorial");
         StartLevel(0);
-        Play(Level1Win.Substring(0, Level1Win.Length - 8) + "\nwait 9");
+        Play(Level1ToLastShot + "\nwait 9");
         Assert.Equal(80f, PlayerController.Instance.boostOutSpeed);
         Assert.True(Player.position.z > 520f);
         Play("wait 19");
