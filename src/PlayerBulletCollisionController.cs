@@ -136,7 +136,7 @@ public class PlayerBulletCollisionController : MonoBehaviour {
                 {
                     // Damage is dealt whenever the tag matches, even if the layer check below
                     // leaves the bullet alive.
-                    col.gameObject.GetComponent<ShootableBlockController>().DealDamange();
+                    col.gameObject.GetComponent<ShootableBlockController>().DealDamage();
                     hitObject = true;
                     break;
                 }

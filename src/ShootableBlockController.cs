@@ -27,7 +27,7 @@ public class ShootableBlockController : MonoBehaviour
     /// Each call knocks the block back 1 unit on local z and flashes it white, then tweens both
     /// back over 0.3 s.
     /// </summary>
-    public void DealDamange()
+    public void DealDamage()
     {
         // Life starts at 1 and breaks only below zero, so the block survives two hits and breaks
         // on the second.
