@@ -87,7 +87,7 @@ public class ChallengeCompleteUIController : MonoBehaviour {
 
     IEnumerator animateFragmentScore () {
         // 10 ms per fragment, so 50 fragments take about half a second, plus frame rounding.
-        float countdownAnimationFragmeDelay = 0.01f;
+        float countdownAnimationFrameDelay = 0.01f;
 
         // The loop sound is turned on here and off after the count, so it plays only while digits
         // change.
@@ -95,11 +95,11 @@ public class ChallengeCompleteUIController : MonoBehaviour {
 
         numberOfFragmentsCollected = 0;
         numberOfFragmentsCollectedText.text = numberOfFragmentsCollected.ToString();
-        yield return new WaitForSeconds(countdownAnimationFragmeDelay);
+        yield return new WaitForSeconds(countdownAnimationFrameDelay);
         for (int i = 0; i < levelSession.FragmentsCollected; i++) {
             numberOfFragmentsCollected++;
             numberOfFragmentsCollectedText.text = numberOfFragmentsCollected.ToString();
-            yield return new WaitForSeconds(countdownAnimationFragmeDelay);
+            yield return new WaitForSeconds(countdownAnimationFrameDelay);
         }
 
         AudioPlayer.Instance.playTextLoop(false);
@@ -112,7 +112,7 @@ public class ChallengeCompleteUIController : MonoBehaviour {
     }
 
     IEnumerator animateTimeElapsed () {
-        float countdownAnimationFragmeDelay = 0.02f;
+        float countdownAnimationFrameDelay = 0.02f;
 
         AudioPlayer.Instance.playTextLoop(true);
 
@@ -121,9 +121,9 @@ public class ChallengeCompleteUIController : MonoBehaviour {
         totalScore = numberOfFragmentsCollected;
         timeElapsedText.text = "0";
         totalScoreText.text = (numberOfFragmentsCollected * 1000).ToString();
-        yield return new WaitForSeconds(countdownAnimationFragmeDelay);
-        // Time advances in 0.5 s steps. Lines 118 to 121 then snap to the exact session time, so
-        // the last value shown is the true one.
+        yield return new WaitForSeconds(countdownAnimationFrameDelay);
+        // Time advances in 0.5 s steps. The lines after the loop then snap to the exact session
+        // time, so the last value shown is the true one.
         for(float i = 0.0f; i <= levelSession.TimeElapsed; i += 0.5f) 
         {
             timeElapsed += 0.5f;
@@ -132,7 +132,7 @@ public class ChallengeCompleteUIController : MonoBehaviour {
             // 2000.
             totalScore = Mathf.RoundToInt(numberOfFragmentsCollected / timeElapsed * 1000f);
             totalScoreText.text = totalScore.ToString();
-            yield return new WaitForSeconds (countdownAnimationFragmeDelay);
+            yield return new WaitForSeconds (countdownAnimationFrameDelay);
         }
         timeElapsed = levelSession.TimeElapsed;
         timeElapsedText.text = timeElapsed.ToString("N2");
