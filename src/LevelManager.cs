@@ -97,7 +97,7 @@ public class LevelManager : MonoBehaviour
                     // level does not start here.
                     if (level.levelCutScene == timelines[i].name)
                     {
-                        director.playableAsset = timelines[i] as PlayableAsset;
+                        director.playableAsset = timelines[i];
                         director.Play();
                     }
                 }

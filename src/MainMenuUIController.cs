@@ -233,7 +233,7 @@ public class MainMenuUIController : MonoBehaviour
 
         // The list is reversed so entries are created from the last level to the first. Only
         // unlocked levels get an entry.
-        List<MenuLevel> reverseLevels = levels.levels.OfType<MenuLevel>().ToList();
+        List<MenuLevel> reverseLevels = levels.levels.ToList();
         reverseLevels.Reverse();
 
         foreach (MenuLevel level in reverseLevels)
