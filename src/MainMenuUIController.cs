@@ -243,14 +243,14 @@ public class MainMenuUIController : MonoBehaviour
                 if (level.tutorial)
                 {
                     GameObject genLevel = Instantiate(tutorialLevelPrefab, Vector3.zero, Quaternion.identity, levelContentList.transform);
-                    MenuLevelViewController session = genLevel.GetComponent<MenuLevelViewController>();
-                    session.SetLevel(level);
+                    MenuLevelViewController levelView = genLevel.GetComponent<MenuLevelViewController>();
+                    levelView.SetLevel(level);
                 }
                 else
                 {
                     GameObject genLevel = Instantiate(menuLevelPrefab, Vector3.zero, Quaternion.identity, levelContentList.transform);
-                    MenuLevelViewController session = genLevel.GetComponent<MenuLevelViewController>();
-                    session.SetLevel(level);
+                    MenuLevelViewController levelView = genLevel.GetComponent<MenuLevelViewController>();
+                    levelView.SetLevel(level);
                 }
             }
         }
