@@ -7,11 +7,6 @@ using DG.Tweening;
 /// </summary>
 public class LensFlareController : MonoBehaviour {
     private LensFlare lensFlare;
- 
-    public LensFlareController()
-    {
-
-    }
 
     void OnEnable() {
         if (lensFlare == null) {

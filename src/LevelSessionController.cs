@@ -11,11 +11,6 @@ public class LevelSessionController : MonoBehaviour {
     private bool pausedTime;
     private LevelSession levelSession;
 
-    public LevelSessionController()
-    {
-
-    }
-
     void Awake()
     {
         Instance = this;

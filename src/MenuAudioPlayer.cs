@@ -7,11 +7,6 @@ public class MenuAudioPlayer : MonoBehaviour {
     public AudioSource selectionSound;
     private bool audioEnabled = true;
 
-    public MenuAudioPlayer()
-    {
-
-    }
-
     void Awake()
     {
         Instance = this;

@@ -8,11 +8,6 @@ public class MoveableGrinderController : MonoBehaviour {
 
     bool movingUp = true;
 
-
-    public MoveableGrinderController()
-    {
-
-    }
     	// Use this for initialization
 	void OnEnable () {
 

@@ -14,11 +14,6 @@ public class ObstacleController : MonoBehaviour {
     HellTap.PoolKit.Pool levelItemsPool;
 
 
-    public ObstacleController()
-    {
-
-    }
-
     // Use this for initialization
     void Start () {
         levelItemsPool = HellTap.PoolKit.PoolKit.GetPool("LevelItemsPool");

@@ -10,11 +10,6 @@ public class PlayerBulletCollisionController : MonoBehaviour {
     Pool particlePool;
     Pool projectilePool;
 
-
-    public PlayerBulletCollisionController()
-    {
-
-    }
     // Use this for initialization
     void Start () {
         particlePool = PoolKit.GetPool("ParticlePool");
