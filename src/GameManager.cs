@@ -95,8 +95,7 @@ public class GameManager : MonoBehaviour
 // server
 // yet, or if we ask for values that the server doesn't have:
                 defaults.Add("ads_enabled_bool", true);
-                // Defaults give an interstitial every 3rd retry; "levels" is read but not used in
-                // the code shown.
+                // Defaults give an interstitial every 3rd retry; "levels" is read but not used.
                 defaults.Add("ads_on_retries_long", 3);
                 defaults.Add("ads_on_levels_long", 2);
 

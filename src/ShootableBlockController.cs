@@ -29,8 +29,8 @@ public class ShootableBlockController : MonoBehaviour
     /// </summary>
     public void DealDamage()
     {
-        // Life starts at 1 and breaks only below zero, so the block survives two hits and breaks
-        // on the second.
+        // Life starts at 1 and breaks only below zero, so the block survives the first hit and
+        // breaks on the second.
         blockLife--;
 
         // Killing running tweens first keeps a rapid second hit from fighting the previous
